@@ -4,8 +4,8 @@ using UnityEngine;
 [Serializable]
 public class GameControlScript : MonoBehaviour
 {
-    // Whether the game runs as a trial, as the account tells it.
-    public bool trial;
+    // Whether the game runs as a trial: it does until the account tells it otherwise.
+    public bool trial = true;
 
     public void SwitchTrialMode(bool on)
     {

@@ -28,15 +28,15 @@ namespace UnityEngine {
 
         public static void EndGroup() => offset = groups.Pop();
 
-        // Records the control at its place on the screen; true when this event is a click inside it.
-        static bool Draw(string kind, Rect position, string text) {
+        // Records the control at its place on the screen; a clickable one takes a click inside it.
+        static bool Draw(string kind, Rect position, string text, bool clickable = false) {
             var x = offset.x + position.x;
             var y = offset.y + position.y;
             nextName = null;
             if (Event.current.type == EventType.Repaint)
                 drawn.Add($"{kind} \"{text?.Replace("\n", "\\n")}\" at {x},{y} {position.width}x{position.height}");
             var e = Event.current;
-            if (e.type != EventType.MouseDown || e.mousePosition.x < x || e.mousePosition.y < y
+            if (!clickable || e.type != EventType.MouseDown || e.mousePosition.x < x || e.mousePosition.y < y
                 || e.mousePosition.x >= x + position.width || e.mousePosition.y >= y + position.height) return false;
             e.Use();
             return true;
@@ -44,8 +44,8 @@ namespace UnityEngine {
 
         public static void Label(Rect position, string text, GUIStyle style) => Draw("Label", position, text);
         public static void Box(Rect position, string text, GUIStyle style) => Draw("Box", position, text);
-        public static bool Button(Rect position, string text) => Draw("Button", position, text);
-        public static bool Button(Rect position, string text, GUIStyle style) => Draw("Button", position, text);
+        public static bool Button(Rect position, string text) => Draw("Button", position, text, true);
+        public static bool Button(Rect position, string text, GUIStyle style) => Draw("Button", position, text, true);
         public static void DrawTexture(Rect position, Texture2D image) => Draw("Texture", position, image.name);
 
         public static string TextField(Rect position, string text, int maxLength) => Field(position, text, maxLength, null);
@@ -62,7 +62,7 @@ namespace UnityEngine {
                 e.Use();
             }
             var shown = mask == null ? text : new string(mask.Value, text.Length);
-            if (Draw(mask == null ? "TextField" : "PasswordField", position, shown + (focus == name ? "|" : ""))) focus = name;
+            if (Draw(mask == null ? "TextField" : "PasswordField", position, shown + (focus == name ? "|" : ""), true)) focus = name;
             return text;
         }
 
