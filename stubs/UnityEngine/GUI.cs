@@ -58,8 +58,6 @@ namespace UnityEngine {
             if (focus == name && e.type == EventType.KeyDown) {
                 if (e.keyCode == KeyCode.Backspace && text.Length > 0) text = text[..^1];
                 else if (e.character >= ' ' && text.Length < maxLength) text += e.character;
-                else return text;
-                e.Use();
             }
             var shown = mask == null ? text : new string(mask.Value, text.Length);
             if (Draw(mask == null ? "TextField" : "PasswordField", position, shown + (focus == name ? "|" : ""), true)) focus = name;

@@ -51,7 +51,7 @@ namespace UnityEngine {
         }
 
         public T AddComponent<T>() where T : Component, new() {
-            var c = new T { gameObject = this, name = name };
+            var c = new T { gameObject = this };
             components.Add(c);
             c.Call("Awake", null, out _);
             return c;
