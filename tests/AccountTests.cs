@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +112,18 @@ public class AccountTests : Play
         Assert.False(PlayerPrefs.HasKey("UName"));
         Run("click 400 240");
         Assert.Contains("Button \"Unlock\"", Shown);
+    }
+
+    [Fact]
+    public void TheSpinnerShowsAllEightFramesWhileWaiting()
+    {
+        Run("wait 0.1", Bar, "wait 0.6", NameField, "type curler", PasswordField, "type secret");
+        using (Serve(c => Thread.Sleep(3000)))
+        {
+            Run(Unlock);
+            var shown = string.Join("\n", Enumerable.Range(0, 24).Select(_ => { Run("wait 0.05"); return Shown; }));
+            Assert.All(Enumerable.Range(0, 8), i => Assert.Contains($"Texture \"loading{i}\"", shown));
+        }
     }
 
     [Theory]

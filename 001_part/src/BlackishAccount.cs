@@ -378,7 +378,7 @@ public void Update(){ //counts up animation-stuff
 	if(waiting){ //show loading spinner
 		if(Time.time > tstamp+tstep){
 			this.curPos++;
-			if(curPos >= (loadingFrames.Length - 1)){curPos = 0;}
+			if(curPos >= loadingFrames.Length){curPos = 0;}
 			tstamp = Time.time;
 		}
 	}
