@@ -44,15 +44,15 @@ void StartUnityCapture(int openWindow) {
 }
 
 void StartStopCapture(void) {
-    int width, height;
+    int width, height, fps = frame_rate();
     const char *size = getenv("UNITYCAPTURE_SIZE");
     if (!ready) return;
     if (!capturing) {
         capturing = 1;
         frames = 0;
         if (size && sscanf(size, "%dx%d", &width, &height) == 2 && on_resolution) on_resolution(width, height);
-        say("capture started at %d fps", frame_rate());
-        if (on_start) on_start(frame_rate());
+        say("capture started at %d fps", fps);
+        if (on_start) on_start(fps);
     } else {
         capturing = 0;
         say("capture ended: %d frames", frames);

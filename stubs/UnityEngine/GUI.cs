@@ -32,10 +32,10 @@ namespace UnityEngine {
         static bool Draw(string kind, Rect position, string text, bool clickable = false) {
             var x = offset.x + position.x;
             var y = offset.y + position.y;
-            nextName = null;
-            if (Event.current.type == EventType.Repaint)
-                drawn.Add($"{kind} \"{text?.Replace("\n", "\\n")}\" at {x},{y} {position.width}x{position.height}");
             var e = Event.current;
+            nextName = null;
+            if (e.type == EventType.Repaint)
+                drawn.Add($"{kind} \"{text?.Replace("\n", "\\n")}\" at {x},{y} {position.width}x{position.height}");
             if (!clickable || e.type != EventType.MouseDown || e.mousePosition.x < x || e.mousePosition.y < y
                 || e.mousePosition.x >= x + position.width || e.mousePosition.y >= y + position.height) return false;
             e.Use();
