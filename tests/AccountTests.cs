@@ -165,7 +165,7 @@ public class AccountTests : Play
     {
         SaveLogin(0);
         Run("wait 1", Bar, "wait 0.6", "click 400 240", "click 400 120", "click 400 165");
-        Assert.Contains("(open) http://account.studio-games.example/index.php?action=logintry&uid=7&pwhash=" + Md5.Md5Sum("secret"), output.ToString());
+        Assert.Contains("(open) http://account.studio-games.example/index.php?action=logintry&uid=7\n", output.ToString());
         Assert.Contains("(open) http://studio-games.example/", output.ToString());
         Run("click 400 250");
         Assert.True(host.game.trial);

@@ -403,7 +403,7 @@ public void OnGUI(){
 		} else if (this.loggedIn){ //Profile
 		
 			if(GUI.Button(new Rect(85,50,150,40),"Online Profile")){
-					Application.OpenURL("http://account.studio-games.example/index.php?action=logintry&uid="+this.uid+"&pwhash="+Md5.Md5Sum(PlayerPrefs.GetString("PW")));
+					Application.OpenURL("http://account.studio-games.example/index.php?action=logintry&uid="+this.uid);
 				}
 			if(GUI.Button(new Rect(85,95,150,40),"More Games")){
 					Application.OpenURL("http://studio-games.example/");

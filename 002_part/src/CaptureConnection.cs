@@ -105,9 +105,11 @@ public partial class CaptureConnection {
         }
     }
     public void ChangeResolution(int width, int height) {
-        // Records the size in use before the change so that the end of capture can return to it.
-        oldScreenWidth = Screen.width;
-        oldScreenHeight = Screen.height;
+        // Records the size in use before the first change so that the end of capture can return to it.
+        if (oldScreenWidth == 0 && oldScreenHeight == 0) {
+            oldScreenWidth = Screen.width;
+            oldScreenHeight = Screen.height;
+        }
         Screen.SetResolution(width, height, Screen.fullScreen);
     }
 
