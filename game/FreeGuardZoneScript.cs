@@ -4,19 +4,13 @@ using UnityEngine;
 public class FreeGuardZoneScript : MonoBehaviour
 {
     public GameControlScript gameController;
-    public bool isActive;
-
-    public FreeGuardZoneScript()
-    {
-        isActive = true;
-    }
+    public bool isActive = true;
 
     public void Start()
     {
-        gameController = null;
         // The scene must hold an object tagged GameController carrying GameControlScript, or this
         // throws.
-        gameController = ((GameControlScript)GameObject.FindWithTag("GameController").GetComponent("GameControlScript"));
+        gameController = GameObject.FindWithTag("GameController").GetComponent<GameControlScript>();
     }
 
     public void Update() { }
@@ -26,9 +20,7 @@ public class FreeGuardZoneScript : MonoBehaviour
         // Only ActiveRock stones are marked; exit clears it, so the flag tracks current presence.
         if (other.tag == "ActiveRock")
         {
-            rockStats nRock = null;
-            nRock = ((rockStats)other.gameObject.GetComponent("rockStats"));
-            nRock.inTheFGZ = true;
+            other.gameObject.GetComponent<rockStats>().inTheFGZ = true;
         }
     }
 
@@ -36,9 +28,7 @@ public class FreeGuardZoneScript : MonoBehaviour
     {
         if (other.tag == "ActiveRock")
         {
-            rockStats nRock = null;
-            nRock = ((rockStats)other.gameObject.GetComponent("rockStats"));
-            nRock.inTheFGZ = false;
+            other.gameObject.GetComponent<rockStats>().inTheFGZ = false;
         }
     }
 

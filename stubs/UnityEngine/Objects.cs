@@ -57,7 +57,6 @@ namespace UnityEngine {
             return c;
         }
 
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         public void SendMessage(string method, object value) {
