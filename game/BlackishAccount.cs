@@ -489,6 +489,4 @@ public void OnGUI(){
 	}
 		if(Screen.width != 320){GUI.EndGroup();}
 }
-
-	public void Main(){}
 }

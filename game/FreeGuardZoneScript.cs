@@ -31,6 +31,4 @@ public class FreeGuardZoneScript : MonoBehaviour
             other.gameObject.GetComponent<rockStats>().inTheFGZ = false;
         }
     }
-
-    public void Main() { }
 }
