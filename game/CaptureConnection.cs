@@ -115,7 +115,7 @@ public partial class CaptureConnection {
 
     public void FrameTick() {
         // Passes game time, which advances in fixed steps while capturing.
-        if (isCapturing) CaptureFrame(UnityEngine.Time.time);
+        if (isCapturing) CaptureFrame(Time.time);
     }
 
     public void OnApplicationQuit() {
@@ -124,4 +124,4 @@ public partial class CaptureConnection {
         resolutionCallbackHandle.Free();
         CleanUp();
     }
-};
+}
